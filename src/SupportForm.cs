@@ -100,10 +100,10 @@ namespace Zenlefen.DiagUI
 			// 
 			// labEmail
 			// 
-			this.labEmail.AutoSize = true;
 			this.labEmail.ForeColor = System.Drawing.Color.White;
 			this.labEmail.Location = new System.Drawing.Point(12, 12);
 			this.labEmail.Name = "labEmail";
+			this.labEmail.Size = new System.Drawing.Size(456, 20);
 			this.labEmail.Text = "Your e-mail address:";
 			// 
 			// tbEmail
@@ -118,10 +118,10 @@ namespace Zenlefen.DiagUI
 			// 
 			// labDescription
 			// 
-			this.labDescription.AutoSize = true;
 			this.labDescription.ForeColor = System.Drawing.Color.White;
 			this.labDescription.Location = new System.Drawing.Point(12, 66);
 			this.labDescription.Name = "labDescription";
+			this.labDescription.Size = new System.Drawing.Size(456, 20);
 			this.labDescription.Text = "Description of the problem:";
 			// 
 			// tbDescription
@@ -138,10 +138,10 @@ namespace Zenlefen.DiagUI
 			// 
 			// cbZipOnly
 			// 
-			this.cbZipOnly.AutoSize = true;
 			this.cbZipOnly.ForeColor = System.Drawing.Color.White;
 			this.cbZipOnly.Location = new System.Drawing.Point(12, 218);
 			this.cbZipOnly.Name = "cbZipOnly";
+			this.cbZipOnly.Size = new System.Drawing.Size(456, 24);
 			this.cbZipOnly.TabIndex = 3;
 			this.cbZipOnly.Text = "Create the zip file only";
 			// 

@@ -7,9 +7,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 using Zenlefen.Utilities;
 
@@ -37,11 +39,12 @@ namespace Zenlefen.DiagUI.Tests
 		public static int UpdateServerAsks = 0;
 
 		private static BlockingCollection<string[]> Starts = new BlockingCollection<string[]>();
-		private static AutoResetEvent Ended = new AutoResetEvent(false);
+		private static AutoResetEvent RunEnded = new AutoResetEvent(false);
 		private static volatile MainForm Current = null;
 
 		public Process Service = null;
 		public MainForm Form = null;
+		private bool Ended = false;
 
 		static Tool()
 		{
@@ -74,11 +77,17 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>The UI thread: each start runs Program.Main until its window closes.</summary>
 		private static void RunForms()
 		{
+			// Mono's X11 driver at times paints a label from a zero-sized region, and libgdiplus then
+			// throws; without a handler that exception ends the window. It is written out and passed.
+			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+			{
+				Console.Error.WriteLine("UI exception passed: " + e.Exception);
+			};
 			Application.Idle += delegate
 			{
 				foreach (Form f in Application.OpenForms)
 				{
-					if (f is MainForm && Current == null)
+					if (f is MainForm && f.Visible && Current == null)
 					{
 						Current = (MainForm)f;
 					}
@@ -96,7 +105,7 @@ namespace Zenlefen.DiagUI.Tests
 				mutex.ReleaseMutex();
 				mutex.Dispose();
 				Current = null;
-				Ended.Set();
+				RunEnded.Set();
 			}
 		}
 
@@ -108,8 +117,14 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>Starts a service stand-in with these products (none: no service) and settings, then the tool.</summary>
 		public Tool(string[] products, string[] settings, params string[] args)
 		{
-			List<string> lines = new List<string>(settings);
+			List<string> lines = new List<string>();
 			lines.Add("UpdateServerURL=" + UpdateServerURL);
+			// A free port of its own a run: a killed service's port stays taken for a while.
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			lines.Add("RemotingPort=" + ((IPEndPoint)free.LocalEndpoint).Port);
+			free.Stop();
+			lines.AddRange(settings);
 			File.WriteAllLines(ZenlefenConfigSettings.GetConfigFilePath("HiPatchService"), lines.ToArray());
 			Directory.CreateDirectory(Path.Combine(ServiceFolder, "log"));
 			foreach (string file in Directory.GetFiles(Path.Combine(ServiceFolder, "log")))
@@ -125,7 +140,7 @@ namespace Zenlefen.DiagUI.Tests
 				start.RedirectStandardInput = true;
 				start.RedirectStandardOutput = true;
 				Service = Process.Start(start);
-				Service.StandardOutput.ReadLine();
+				Assert.StartsWith("Serving", Service.StandardOutput.ReadLine());
 			}
 			List<string> all = new List<string>(args);
 			all.Add("noservice");
@@ -141,18 +156,25 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>Closes what is still open, the window last, and stops the service.</summary>
 		public void Dispose()
 		{
-			if (Current != null)
+			if (Closed(0) == false)
 			{
+				// Dialogs still open are closed first, then the window closes through its own queue.
+				DateTime stop = DateTime.Now.AddSeconds(5);
+				while (Ui(delegate { return OpenForms().Count; }) > 0 && DateTime.Now < stop)
+				{
+					Thread.Sleep(100);
+				}
 				Form.BeginInvoke((MethodInvoker)delegate
 				{
-					foreach (Form f in new List<Form>(OpenForms()))
+					foreach (Form f in OpenForms())
 					{
 						f.Close();
 					}
-					Form.Close();
 				});
+				Thread.Sleep(200);
+				Form.EnqueueGraphicsCommand(MainForm.GRAPHICS_CODE.CLOSE, null);
+				Closed(20);
 			}
-			Ended.WaitOne(TimeSpan.FromSeconds(20));
 			if (Service != null && Service.HasExited == false)
 			{
 				Service.Kill();
@@ -176,7 +198,8 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>True once the window has closed and its run has ended.</summary>
 		public bool Closed(int seconds)
 		{
-			return Ended.WaitOne(TimeSpan.FromSeconds(seconds));
+			Ended = Ended || RunEnded.WaitOne(TimeSpan.FromSeconds(seconds));
+			return Ended;
 		}
 
 		/// <summary>Runs on the UI thread.</summary>
@@ -188,7 +211,13 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>A control of the window by name.</summary>
 		public Control C(string name)
 		{
-			return Form.Controls.Find(name, true)[0];
+			return C(Form, name);
+		}
+
+		/// <summary>A control of a window by name.</summary>
+		public static Control C(Control owner, string name)
+		{
+			return owner.Controls.Find(name, true)[0];
 		}
 
 		public string Text(string name)
@@ -216,9 +245,57 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>Clicks a button the user can reach: its Click runs on the UI thread.</summary>
 		public void Click(string name)
 		{
-			Control button = Ui(delegate { return C(name); });
+			Click(Form, name);
+		}
+
+		/// <summary>Clicks a button of a window.</summary>
+		public void Click(Control owner, string name)
+		{
+			Control button = Ui(delegate { return C(owner, name); });
 			Assert.True(Ui(delegate { return button.Enabled && button.Visible; }), name + " can't be clicked");
-			Form.BeginInvoke((MethodInvoker)delegate { typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty }); });
+			Form.BeginInvoke((MethodInvoker)delegate { Raise(button, "OnClick", EventArgs.Empty); });
+		}
+
+		/// <summary>Raises a control's event through its protected On... method.</summary>
+		public static void Raise(Control control, string method, EventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>Sets a control's text or check on the UI thread, as the user would.</summary>
+		public void Set(Control owner, string name, object value)
+		{
+			Ui(delegate
+			{
+				Control c = C(owner, name);
+				if (value is bool)
+				{
+					((CheckBox)c).Checked = (bool)value;
+				}
+				else
+				{
+					c.Text = (string)value;
+				}
+				return true;
+			});
+		}
+
+		/// <summary>Waits for the open dialog of this type.</summary>
+		public Form Dialog(Type type)
+		{
+			Form dialog = null;
+			WaitFor(type.Name, 20, delegate
+			{
+				foreach (Form f in OpenForms())
+				{
+					if (f.GetType() == type && f.Visible)
+					{
+						dialog = f;
+					}
+				}
+				return dialog != null;
+			});
+			return dialog;
 		}
 
 		/// <summary>Selects a row of the games list.</summary>
@@ -243,14 +320,8 @@ namespace Zenlefen.DiagUI.Tests
 						FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 						if (box.Visible && field != null)
 						{
-							foreach (Button b in (Button[])Field(box, "buttons"))
-							{
-								if (b != null && b.DialogResult == answer)
-								{
-									b.PerformClick();
-									return (string)field.GetValue(box);
-								}
-							}
+							box.DialogResult = answer;
+							return (string)field.GetValue(box);
 						}
 					}
 					return null;
@@ -259,11 +330,36 @@ namespace Zenlefen.DiagUI.Tests
 			return text;
 		}
 
-		/// <summary>Lines the launcher stand-in recorded.</summary>
-		public static string[] LauncherStarts()
+		/// <summary>Waits until the launcher stand-in was started with these arguments.</summary>
+		public static void WaitForLauncher(string args)
 		{
 			string log = Path.Combine(Path.Combine(ServiceFolder, "log"), "launcher.log");
-			return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+			DateTime stop = DateTime.Now.AddSeconds(20);
+			while (File.Exists(log) == false || File.ReadAllText(log).Contains(" " + args + Environment.NewLine) == false)
+			{
+				Assert.True(DateTime.Now < stop, "the launcher was not started with " + args);
+				Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>The lines of the service's log.</summary>
+		public static string ServiceLog()
+		{
+			return File.ReadAllText(Path.Combine(Path.Combine(ServiceFolder, "log"), "service.log"));
+		}
+
+		/// <summary>Puts the complete-uninstall command in the registry; null removes it.</summary>
+		public static void CompleteUninstallEntry(string command)
+		{
+			string path = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{3C87E0FF-BC0A-4F5E-951B-68DC3F8DF1FC}";
+			Registry.LocalMachine.DeleteSubKeyTree(path, false);
+			if (command != null)
+			{
+				using (RegistryKey key = Registry.LocalMachine.CreateSubKey(path))
+				{
+					key.SetValue("UninstallString", command);
+				}
+			}
 		}
 
 		/// <summary>A setting the service saved.</summary>
