@@ -120,10 +120,7 @@ namespace Zenlefen.DiagUI.Tests
 			List<string> lines = new List<string>();
 			lines.Add("UpdateServerURL=" + UpdateServerURL);
 			// A free port of its own a run: a killed service's port stays taken for a while.
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			lines.Add("RemotingPort=" + ((IPEndPoint)free.LocalEndpoint).Port);
-			free.Stop();
+			lines.Add("RemotingPort=" + FreePort());
 			lines.AddRange(settings);
 			File.WriteAllLines(ZenlefenConfigSettings.GetConfigFilePath("HiPatchService"), lines.ToArray());
 			Directory.CreateDirectory(Path.Combine(ServiceFolder, "log"));
@@ -236,6 +233,39 @@ namespace Zenlefen.DiagUI.Tests
 			}
 		}
 
+		/// <summary>Waits until the condition holds.</summary>
+		public static void Eventually(string what, int seconds, Func<bool> condition)
+		{
+			DateTime stop = DateTime.Now.AddSeconds(seconds);
+			while (condition() == false)
+			{
+				Assert.True(DateTime.Now < stop, "timed out waiting for " + what);
+				Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>A port on this machine that nothing listens on.</summary>
+		public static int FreePort()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			return port;
+		}
+
+		/// <summary>The rows of the games list.</summary>
+		public string[] Games()
+		{
+			return Ui(delegate
+			{
+				ListBox list = (ListBox)C("lbGames");
+				string[] rows = new string[list.Items.Count];
+				list.Items.CopyTo(rows, 0);
+				return rows;
+			});
+		}
+
 		/// <summary>Waits for the good state and the games list.</summary>
 		public void WaitForGood(int games)
 		{
@@ -334,12 +364,7 @@ namespace Zenlefen.DiagUI.Tests
 		public static void WaitForLauncher(string args)
 		{
 			string log = Path.Combine(Path.Combine(ServiceFolder, "log"), "launcher.log");
-			DateTime stop = DateTime.Now.AddSeconds(20);
-			while (File.Exists(log) == false || File.ReadAllText(log).Contains(" " + args + Environment.NewLine) == false)
-			{
-				Assert.True(DateTime.Now < stop, "the launcher was not started with " + args);
-				Thread.Sleep(100);
-			}
+			Eventually("the launcher started with " + args, 20, delegate { return File.Exists(log) && File.ReadAllText(log).Contains(" " + args + Environment.NewLine); });
 		}
 
 		/// <summary>The lines of the service's log.</summary>
