@@ -2,7 +2,7 @@
 // program that publishes the remoting API the diagnostic utility calls, on 127.0.0.1 at the
 // RemotingPort setting, and keeps real state: its settings in the service's settings file, its
 // products in a catalogue file (products.txt beside it, or the file named on its command line), its
-// log in the service folder's log folder. It downloads nothing. It serves until killed; a "quit"
+// log in the service folder's log folder. It downloads nothing, and only asks the update server. It serves until killed; a "quit"
 // line on its console makes every call throw QuitNowException for a few seconds, then it exits.
 using System;
 using System.Collections;
@@ -25,6 +25,8 @@ namespace Zenlefen.PatchService
 	/// </summary>
 	public static class Program
 	{
+		private static Timer Retry;
+
 		public static void Main(string[] args)
 		{
 			PatcherService service = new PatcherService(args.Length > 0 ? args[0] : Path.Combine(ZenlefenUtils.GetExecutingPath(), "products.txt"));
@@ -35,7 +37,8 @@ namespace Zenlefen.PatchService
 			properties["bindTo"] = "127.0.0.1";
 			ChannelServices.RegisterChannel(new TcpServerChannel(properties, provider), false);
 			RemotingServices.Marshal(service, PatcherGUIRemotingClient.OBJECT_URI);
-			service.AskUpdateServer();
+			// The update server is asked at once, then again every 10 s while it does not answer.
+			Retry = new Timer(delegate { service.RetryUpdateServer(); }, null, 0, 10000);
 			Console.WriteLine("Serving on port " + PatcherGUIRemotingClient.Port);
 
 			string line;
@@ -171,6 +174,15 @@ namespace Zenlefen.PatchService
 				LastAnswer = DateTime.Now;
 			}
 			Log("Update server " + ActiveServerURL + (answered ? " answered" : " did not answer"));
+		}
+
+		/// <summary>Asks the update server again when the last ask was not answered.</summary>
+		public void RetryUpdateServer()
+		{
+			if (LastAskAnswered == false && Quitting == false)
+			{
+				AskUpdateServer();
+			}
 		}
 
 		/// <summary>True if a folder name repeats in the path, as in c:\aaa\bbb\ccc\bbb.</summary>

@@ -16,6 +16,8 @@ namespace Zenlefen.Launcher.Controls
 		private Bitmap _BitmapPressed;
 		private Bitmap _BitmapDisabled;
 		private string _Caption = "";
+		private bool _BlackIsTransparent = false;
+		private Color _HighlightColor = Color.White;
 		private bool MouseOver = false;
 		private bool MousePressed = false;
 
@@ -29,9 +31,9 @@ namespace Zenlefen.Launcher.Controls
 		public Bitmap BitmapPressed { get { return _BitmapPressed; } set { _BitmapPressed = value; Invalidate(); } }
 		public Bitmap BitmapDisabled { get { return _BitmapDisabled; } set { _BitmapDisabled = value; Invalidate(); } }
 		/// <summary>Black pixels of the bitmaps are drawn transparent.</summary>
-		public bool BlackIsTransparent { get; set; }
+		public bool BlackIsTransparent { get { return _BlackIsTransparent; } set { _BlackIsTransparent = value; Invalidate(); } }
 		/// <summary>Caption colour while the mouse is over the button.</summary>
-		public Color HighlightColor { get; set; }
+		public Color HighlightColor { get { return _HighlightColor; } set { _HighlightColor = value; Invalidate(); } }
 
 		/// <summary>Text drawn centred on the button.</summary>
 		public string Caption
@@ -80,14 +82,16 @@ namespace Zenlefen.Launcher.Controls
 			Bitmap bitmap = !Enabled ? _BitmapDisabled : MousePressed ? _BitmapPressed : MouseOver ? _BitmapHighlight : _BitmapNormal;
 			if (bitmap != null)
 			{
-				ImageAttributes attributes = new ImageAttributes();
-				if (BlackIsTransparent)
+				using (ImageAttributes attributes = new ImageAttributes())
 				{
-					attributes.SetColorKey(Color.Black, Color.Black);
+					if (_BlackIsTransparent)
+					{
+						attributes.SetColorKey(Color.Black, Color.Black);
+					}
+					e.Graphics.DrawImage(bitmap, ClientRectangle, 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, attributes);
 				}
-				e.Graphics.DrawImage(bitmap, ClientRectangle, 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, attributes);
 			}
-			TextRenderer.DrawText(e.Graphics, _Caption, Font, ClientRectangle, !Enabled ? SystemColors.GrayText : MouseOver ? HighlightColor : ForeColor,
+			TextRenderer.DrawText(e.Graphics, _Caption, Font, ClientRectangle, MouseOver ? _HighlightColor : ForeColor,
 				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 			base.OnPaint(e);
 		}

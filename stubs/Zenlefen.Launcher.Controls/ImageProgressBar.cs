@@ -11,14 +11,16 @@ namespace Zenlefen.Launcher.Controls
 	public class ImageProgressBar : UserControl
 	{
 		private double _Value = 0;
+		private Bitmap _BitmapOff;
+		private Bitmap _BitmapOn;
 
 		public ImageProgressBar()
 		{
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
 		}
 
-		public Bitmap BitmapOff { get; set; }
-		public Bitmap BitmapOn { get; set; }
+		public Bitmap BitmapOff { get { return _BitmapOff; } set { _BitmapOff = value; Invalidate(); } }
+		public Bitmap BitmapOn { get { return _BitmapOn; } set { _BitmapOn = value; Invalidate(); } }
 
 		/// <summary>Per cent filled, 0 to 100.</summary>
 		public double Value
@@ -29,14 +31,14 @@ namespace Zenlefen.Launcher.Controls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			if (BitmapOff != null)
+			if (_BitmapOff != null)
 			{
-				e.Graphics.DrawImage(BitmapOff, ClientRectangle);
+				e.Graphics.DrawImage(_BitmapOff, ClientRectangle);
 			}
 			int width = (int)(Width * _Value / 100.0);
-			if (BitmapOn != null && width > 0)
+			if (_BitmapOn != null && width > 0)
 			{
-				e.Graphics.DrawImage(BitmapOn, new Rectangle(0, 0, width, Height), new Rectangle(0, 0, (int)(BitmapOn.Width * _Value / 100.0), BitmapOn.Height), GraphicsUnit.Pixel);
+				e.Graphics.DrawImage(_BitmapOn, new Rectangle(0, 0, width, Height), new Rectangle(0, 0, (int)(_BitmapOn.Width * _Value / 100.0), _BitmapOn.Height), GraphicsUnit.Pixel);
 			}
 			base.OnPaint(e);
 		}
