@@ -92,7 +92,7 @@ namespace Zenlefen.Launcher.Controls
 				}
 			}
 			TextRenderer.DrawText(e.Graphics, _Caption, Font, ClientRectangle, MouseOver ? _HighlightColor : ForeColor,
-				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
 			base.OnPaint(e);
 		}
 	}
