@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Zenlefen.DiagUI
@@ -13,7 +14,16 @@ namespace Zenlefen.DiagUI
 		[STAThread]
 		public static void Main(string[] args)
 		{
+			// Mono's paint errors are passed, as the Continue of the Windows Forms error dialog does
+			Application.ThreadException -= PassUIException;
+			Application.ThreadException += PassUIException;
 			Application.Run(new MainForm(args));
+		}
+
+		/// <summary>Writes an exception of the UI thread to standard error and goes on.</summary>
+		private static void PassUIException(object sender, ThreadExceptionEventArgs e)
+		{
+			Console.Error.WriteLine("UI exception passed: " + e.Exception);
 		}
 	}
 }

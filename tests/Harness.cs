@@ -77,13 +77,6 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>The UI thread: each start runs Program.Main until its window closes.</summary>
 		private static void RunForms()
 		{
-			// Under Xvfb, Mono's X11 driver at times fails to make a label's offscreen drawable, and
-			// libgdiplus then throws while painting; without a handler that exception ends the
-			// window. It is written out and passed.
-			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
-			{
-				Console.Error.WriteLine("UI exception passed: " + e.Exception);
-			};
 			Application.Idle += delegate
 			{
 				foreach (Form f in Application.OpenForms)

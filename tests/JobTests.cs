@@ -185,7 +185,7 @@ namespace Zenlefen.DiagUI.Tests
 				tool.WaitForGood(2);
 				tool.Click("btnReinstall");
 				Assert.Equal("Do you want to reinstall Game A?  This will start a full download.", tool.Answer(DialogResult.Yes));
-				tool.WaitFor("the reinstall", 10, delegate { return tool.Games()[0] == "Game A is not installed"; });
+				tool.WaitFor("the reinstall", 10, delegate { return tool.Games()[0].StartsWith("Game A 1.0.5 is downloading, 0.0% complete - "); });
 				Assert.True(File.Exists(shortcut));
 				Assert.Contains("Subscribe 100 = False", Tool.ServiceLog());
 				Assert.Contains("Subscribe 100 = True", Tool.ServiceLog());

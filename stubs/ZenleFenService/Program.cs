@@ -298,7 +298,7 @@ namespace Zenlefen.PatchService
 			}
 		}
 
-		/// <summary>Asks the update server; a product that is subscribed but not installed starts downloading.</summary>
+		/// <summary>Asks the update server; a product that is subscribed but not installed starts downloading when its id, or an id of 0 or below, is asked for.</summary>
 		public void CheckForUpdatesNow(int productID)
 		{
 			Check();
@@ -306,11 +306,14 @@ namespace Zenlefen.PatchService
 			AskUpdateServer();
 			lock (this)
 			{
-				ProductState p = Find(productID);
-				if (productID > 0 && p != null && p.Product.Subscribed && p.LocalStatus == Product.LOCAL_STATUS.NOT_INSTALLED)
+				// An id of 0 or below asks for every product
+				foreach (ProductState p in Products)
 				{
-					p.LocalStatus = Product.LOCAL_STATUS.DOWNLOADING;
-					p.Progress = 0;
+					if ((productID <= 0 || p.Product.ProductID == productID) && p.Product.Subscribed && p.LocalStatus == Product.LOCAL_STATUS.NOT_INSTALLED)
+					{
+						p.LocalStatus = Product.LOCAL_STATUS.DOWNLOADING;
+						p.Progress = 0;
+					}
 				}
 			}
 		}
