@@ -13,6 +13,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using Zenlefen.Patcher;
 using Zenlefen.Utilities;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -32,7 +33,7 @@ namespace Zenlefen.DiagUI.Tests
 		public const string Running = "500\t5\tGame E\t3.1\tfalse\tRUNNING\tUP\t0\t900000000\tfalse\tNO_ERROR";
 
 		public const string UpdateServerURL = "http://127.0.0.1:18000/";
-		public static readonly string ServiceFolder = ZenlefenConfigSettings.GetAppDataPath("HiPatchService");
+		public static readonly string ServiceFolder = ZenlefenConfigSettings.GetAppDataPath(PatcherGUIRemotingClient.SERVICE_NAME);
 		public static readonly string Desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 		public static readonly string Bin = ZenlefenUtils.GetExecutingPath();
 		/// <summary>How often the update server was asked.</summary>
@@ -116,7 +117,7 @@ namespace Zenlefen.DiagUI.Tests
 			// A free port of its own a run: a killed service's port stays taken for a while.
 			lines.Add("RemotingPort=" + FreePort());
 			lines.AddRange(settings);
-			File.WriteAllLines(ZenlefenConfigSettings.GetConfigFilePath("HiPatchService"), lines.ToArray());
+			File.WriteAllLines(ZenlefenConfigSettings.GetConfigFilePath(PatcherGUIRemotingClient.SERVICE_NAME), lines.ToArray());
 			Directory.CreateDirectory(Path.Combine(ServiceFolder, "log"));
 			foreach (string file in Directory.GetFiles(Path.Combine(ServiceFolder, "log")))
 			{
@@ -370,7 +371,7 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>Puts the complete-uninstall command in the registry; null removes it.</summary>
 		public static void CompleteUninstallEntry(string command)
 		{
-			string path = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{3C87E0FF-BC0A-4F5E-951B-68DC3F8DF1FC}";
+			string path = AppLibrary.COMPLETE_UNINSTALL_KEY;
 			Registry.LocalMachine.DeleteSubKeyTree(path, false);
 			if (command != null)
 			{
@@ -384,7 +385,7 @@ namespace Zenlefen.DiagUI.Tests
 		/// <summary>A setting the service saved.</summary>
 		public static string Setting(string key)
 		{
-			return (string)ZenlefenConfigSettings.ReadSetting(ZenlefenConfigSettings.GetConfigFilePath("HiPatchService"), key);
+			return (string)ZenlefenConfigSettings.ReadSetting(ZenlefenConfigSettings.GetConfigFilePath(PatcherGUIRemotingClient.SERVICE_NAME), key);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Zenlefen.Patcher
 	/// </summary>
 	public static class AppLibrary
 	{
-		private const string COMPLETE_UNINSTALL_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{3C87E0FF-BC0A-4F5E-951B-68DC3F8DF1FC}";
+		public const string COMPLETE_UNINSTALL_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{3C87E0FF-BC0A-4F5E-951B-68DC3F8DF1FC}";
 
 		/// <summary>The uninstall command of the complete-uninstall entry.</summary>
 		/// <returns>The command, or null when there is none.</returns>
