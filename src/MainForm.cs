@@ -446,6 +446,9 @@ namespace Zenlefen.DiagUI
 			public void Draw()
 			{
 				int installedGamesIndex = _Parent.lbGames.SelectedIndex;
+				// Cleared before the values are read, so a change the work thread makes meanwhile
+				// is drawn on the next tick.
+				_Dirty = false;
 
 				_Parent.labTestClient.Visible = _IsTestClient;
 				_Parent.tbStatus.ForeColor = _OverallColor;
@@ -461,6 +464,7 @@ namespace Zenlefen.DiagUI
 				}
 				else if (_InstalledGamesDirty == true)
 				{
+					_InstalledGamesDirty = false;
 					_Parent.lbGames.Items.Clear();
 					_Parent.lbGames.Items.AddRange(_InstalledGames);
 					// An empty list selects nothing (-1). A selection that is missing or past the
@@ -479,7 +483,6 @@ namespace Zenlefen.DiagUI
 					// thread. That handler writes back into these items and marks them dirty, so
 					// the next tick redraws once more.
 					_Parent.lbGames.SelectedIndex = installedGamesIndex;
-					_InstalledGamesDirty = false;
 				}
 
 				_Parent.btnErrorResolve.Caption = _ErrorResolveButtonText;
@@ -505,8 +508,6 @@ namespace Zenlefen.DiagUI
 
 				_Parent.tbRec.ForeColor = _RecColor;
 				_Parent.tbRec.Text = _RecText;
-
-				_Dirty = false;
 			}
 		};
 		/// <summary>
@@ -722,7 +723,7 @@ namespace Zenlefen.DiagUI
 					}
 					if (lower.StartsWith("status="))
 					{
-						FixInputStatus = (Data.Product.LOCAL_STATUS)System.Enum.Parse(typeof(Data.Product.LOCAL_STATUS), lower.Replace("status=", ""));
+						FixInputStatus = (Data.Product.LOCAL_STATUS)System.Enum.Parse(typeof(Data.Product.LOCAL_STATUS), lower.Replace("status=", ""), true);
 					}
 					if (lower.StartsWith("steam"))
 					{
@@ -844,9 +845,9 @@ namespace Zenlefen.DiagUI
 		/// <summary>Stops the ZenleFen service and waits for it to stop.</summary>
 		private void StopService()
 		{
+			ServiceController sc = null;
 			try
 			{
-				ServiceController sc = null;
 				sc = new ServiceController("HiPatchService");
 				sc.Stop();
 				// WaitForStatus throws when 10 s pass without reaching Stopped. That is caught and
@@ -857,15 +858,19 @@ namespace Zenlefen.DiagUI
 			{
 				Log(ex);
 			}
+			finally
+			{
+				if (sc != null) sc.Dispose();
+			}
 		}
 
 		/// <summary>Starts the ZenleFen service and waits for it to run.</summary>
 		/// <returns>True if the service is running.</returns>
 		private bool StartService()
 		{
+			ServiceController sc = null;
 			try
 			{
-				ServiceController sc = null;
 				sc = new ServiceController("HiPatchService");
 				sc.Start();
 				sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(10));
@@ -882,6 +887,10 @@ namespace Zenlefen.DiagUI
 				Log(ex);
 				return false;
 			}
+			finally
+			{
+				if (sc != null) sc.Dispose();
+			}
 		}
 
 		/// <summary>Reads the ZenleFen service status, waiting a while for pending states to settle.</summary>
@@ -893,9 +902,9 @@ namespace Zenlefen.DiagUI
 			// status.
 			status = ServiceControllerStatus.Paused;
 			bool ok;
+			ServiceController sc = null;
 			try
 			{
-				ServiceController sc = null;
 				sc = new ServiceController("HiPatchService");
 				status = sc.Status;
 				DateTime stop = DateTime.Now.AddSeconds(10);
@@ -907,13 +916,16 @@ namespace Zenlefen.DiagUI
 					status = sc.Status;
 					Thread.Sleep(200);
 				}
-				sc.Dispose();
 				ok = true;
 			}
 			catch (Exception ex)
 			{
 				Log(ex);
 				ok = false;
+			}
+			finally
+			{
+				if (sc != null) sc.Dispose();
 			}
 			return ok;
 		}
@@ -948,9 +960,9 @@ namespace Zenlefen.DiagUI
 		{
 			get
 			{
+				ServiceController sc = null;
 				try
 				{
-					ServiceController sc = null;
 					sc = new ServiceController("HiPatchService");
 					ServiceControllerStatus status = sc.Status;
 					return true;
@@ -965,6 +977,10 @@ namespace Zenlefen.DiagUI
 				catch
 				{
 					return true;
+				}
+				finally
+				{
+					if (sc != null) sc.Dispose();
 				}
 			}
 		}
@@ -1232,28 +1248,44 @@ namespace Zenlefen.DiagUI
 				string restrictToProductName = null;
 				if (ConnectedToZenleFenService == true)
 				{
-					DisplayOverallState(OVERALL_STATE.GOOD, null);
-					Service.API.CheckForUpdatesNow(-2);
-					UIItems.BackgroundCheckBox = Service.API.BackgroundAllowed;
-					UIItems.ThrottleCheckBox = Service.API.ThrottleBandwidth;
-					UIItems.DefaultInstallDir = Service.API.InstallDirectory;
-					UIItems.RefreshMinutes = Service.API.GetPollMinutes();
-					UIItems.OptionsPanelVisible = !UninstallMode;
-					UIItems.QuickInstallPanelVisible = !UninstallMode && (Service.API.IsZenleFenDevelopment || DispatchURL.StartsWith("https://devserver"));
-					UIItems.LaunchButtonVisible = !UninstallMode && Service.API.IsZenleFenDevelopment;
-					UIItems.GamesPanelVisible = !UninstallMode;
-					UIItems.ForceUpdateButtonEnabled = true;
-
-					Thread.Sleep(200);
-					// In fix mode the product name is looked up once. The game is selected later,
-					// after the first status update has filled the list.
-					if (FixMode == true && AllProducts.Count > 0)
+					try
 					{
-						Data.Product p = Data.Product.FindByID(FixProductID, AllProducts);
-						if (p != null)
+						DisplayOverallState(OVERALL_STATE.GOOD, null);
+						Service.API.CheckForUpdatesNow(-2);
+						UIItems.BackgroundCheckBox = Service.API.BackgroundAllowed;
+						UIItems.ThrottleCheckBox = Service.API.ThrottleBandwidth;
+						UIItems.DefaultInstallDir = Service.API.InstallDirectory;
+						UIItems.RefreshMinutes = Service.API.GetPollMinutes();
+						UIItems.OptionsPanelVisible = !UninstallMode;
+						UIItems.QuickInstallPanelVisible = !UninstallMode && (Service.API.IsZenleFenDevelopment || DispatchURL.StartsWith("https://devserver"));
+						UIItems.LaunchButtonVisible = !UninstallMode && Service.API.IsZenleFenDevelopment;
+						UIItems.GamesPanelVisible = !UninstallMode;
+						UIItems.ForceUpdateButtonEnabled = true;
+
+						Thread.Sleep(200);
+						// In fix mode the product name is looked up once. The game is selected later,
+						// after the first status update has filled the list.
+						if (FixMode == true && AllProducts.Count > 0)
 						{
-							restrictToProductName = p.Name;
+							Data.Product p = Data.Product.FindByID(FixProductID, AllProducts);
+							if (p != null)
+							{
+								restrictToProductName = p.Name;
+							}
 						}
+					}
+					catch (QuitNowException qex)
+					{
+						this.HandleQuitNowException(qex);
+					}
+					catch (ThreadAbortException)
+					{
+					}
+					catch (Exception ex)
+					{
+						// A drop right after connecting restarts the outer sequence.
+						Log(ex);
+						Service = null;
 					}
 				}
 
@@ -1315,12 +1347,14 @@ namespace Zenlefen.DiagUI
 			{
 				return;
 			}
-			// The lock stays held while the command runs, including service calls and sleeps of a
-			// second or more. An EnqueueWorkCommand from the UI thread therefore blocks until the
-			// running command returns.
+			// The lock is held only to take the command, so an EnqueueWorkCommand from the UI
+			// thread does not wait for the running command, with its service calls and sleeps.
+			CWorkCommand wc;
 			lock (WorkCommands)
 			{
-				CWorkCommand wc = WorkCommands.Dequeue();
+				wc = WorkCommands.Dequeue();
+			}
+			{
 				bool boolVal = false;
 				string stringVal = "";
 				int intVal = 0;
@@ -1573,7 +1607,7 @@ namespace Zenlefen.DiagUI
 								// it woulda been null
 								EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["The install directory cannot be changed at this time because downloads are in progress."]);
 							}
-							UIItems.DefaultInstallDir = stringVal;
+							UIItems.DefaultInstallDir = Service.API.InstallDirectory;
 						}
 						break;
 					case WORK_CODE.SET_THROTTLE:
@@ -1994,7 +2028,6 @@ namespace Zenlefen.DiagUI
 					}
 
 					// ipconfig
-					string winHttpFile = Path.GetTempFileName();
 					// The ipconfig output and the WinHTTP proxy settings are appended by cmd
 					// redirection. Each gets at most 5 s, and a slow one is not killed.
 					ProcessStartInfo cmdLine = new ProcessStartInfo("cmd.exe", "/c ipconfig /all >>\"" + file + "\"");

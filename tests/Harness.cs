@@ -38,6 +38,9 @@ namespace Zenlefen.DiagUI.Tests
 		public static readonly string Bin = ZenlefenUtils.GetExecutingPath();
 		/// <summary>How often the update server was asked.</summary>
 		public static int UpdateServerAsks = 0;
+		/// <summary>Asks past this count wait for HeldAsksReleased.</summary>
+		public static int HoldAsksAfter = int.MaxValue;
+		public static ManualResetEvent HeldAsksReleased = new ManualResetEvent(false);
 
 		private static BlockingCollection<string[]> Starts = new BlockingCollection<string[]>();
 		private static AutoResetEvent RunEnded = new AutoResetEvent(false);
@@ -58,7 +61,10 @@ namespace Zenlefen.DiagUI.Tests
 				while (true)
 				{
 					HttpListenerContext context = listener.GetContext();
-					Interlocked.Increment(ref UpdateServerAsks);
+					if (Interlocked.Increment(ref UpdateServerAsks) > HoldAsksAfter)
+					{
+						HeldAsksReleased.WaitOne();
+					}
 					context.Response.Close();
 				}
 			}).Start();

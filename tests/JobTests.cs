@@ -358,6 +358,24 @@ namespace Zenlefen.DiagUI.Tests
 				tool.Service.StandardInput.WriteLine("quit");
 				Assert.True(tool.Closed(20));
 			}
+			// Quit while the service checks for updates right after the tool has connected.
+			Tool.HoldAsksAfter = Tool.UpdateServerAsks + 1;
+			try
+			{
+				using (Tool tool = new Tool(new string[] { Tool.GameA }, None))
+				{
+					Tool.Eventually("the first check for updates", 20, delegate { return Tool.ServiceLog().Contains("Check for updates -2"); });
+					tool.Service.StandardInput.WriteLine("quit");
+					Thread.Sleep(1000);
+					Tool.HeldAsksReleased.Set();
+					Assert.True(tool.Closed(20));
+				}
+			}
+			finally
+			{
+				Tool.HoldAsksAfter = int.MaxValue;
+				Tool.HeldAsksReleased.Set();
+			}
 		}
 	}
 }
