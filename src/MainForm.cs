@@ -55,7 +55,7 @@ namespace Zenlefen.DiagUI
 		private bool SteamPassThru = false;
 
 		/// <summary>Last time the dispatch time was checked, for comparison when told by service there is a new one.</summary>
-		private System.DateTime LastDipsatchCheck = DateTime.MinValue;
+		private System.DateTime LastDispatchCheck = DateTime.MinValue;
 
 		/// <summary>Translation table for the UI strings.</summary>
 		private Zenlefen.Patcher.Translator Translate = new Zenlefen.Patcher.Translator("English");
@@ -337,18 +337,18 @@ namespace Zenlefen.DiagUI
 					return _InstalledGames; }
 				set
 				{
-					// isdifferent ends true only when both arrays are non-null, of equal length
+					// isSame ends true only when both arrays are non-null, of equal length
 					// and equal element by element, and only then is the assignment skipped. For
 					// example, old {"A","B"} with new {"A","B"} leaves the list alone, while new
 					// {"A","C"} replaces it. Null replacing null still marks the list dirty.
 					// Skipping equal lists keeps the listbox from being cleared on every status
 					// pass.
-					bool isdifferent = (_InstalledGames != null && value != null && value.Length == _InstalledGames.Length);
-					for (int k = 0; isdifferent == true && k < value.Length; k++)
+					bool isSame = (_InstalledGames != null && value != null && value.Length == _InstalledGames.Length);
+					for (int k = 0; isSame == true && k < value.Length; k++)
 					{
-						isdifferent = value[k] == _InstalledGames[k];
+						isSame = value[k] == _InstalledGames[k];
 					}
-					if (isdifferent == false)
+					if (isSame == false)
 					{
 						_InstalledGames = value;
 						_InstalledGamesDirty = true;
@@ -1718,10 +1718,10 @@ namespace Zenlefen.DiagUI
 			System.DateTime lastDispatchCheck = Service.API.TimeOfLastDispatchCheck;
 			// The overall state is redrawn only when the service reports a new check time.
 			// DateTime.MinValue means no check yet, and then no time is shown.
-			if (lastDispatchCheck != this.LastDipsatchCheck)
+			if (lastDispatchCheck != this.LastDispatchCheck)
 			{
-				this.LastDipsatchCheck = lastDispatchCheck;
-				this.DisplayOverallState(OVERALL_STATE.GOOD, this.LastDipsatchCheck == DateTime.MinValue ? null : this.LastDipsatchCheck.ToString());
+				this.LastDispatchCheck = lastDispatchCheck;
+				this.DisplayOverallState(OVERALL_STATE.GOOD, this.LastDispatchCheck == DateTime.MinValue ? null : this.LastDispatchCheck.ToString());
 			}
 
 			List<string> all = new List<string>();
