@@ -267,7 +267,7 @@ namespace Zenlefen.DiagUI
 			/// <summary>Indicates the UI items need to be marshalled back to the UI</summary>
 			public bool IsDirty
 			{
-				get { bool b = _Dirty; return b; }
+				get { return _Dirty; }
 			}
 			/// <summary>Game Install directory</summary>
 			public string GameDir
@@ -556,9 +556,8 @@ namespace Zenlefen.DiagUI
 		{
 			try
 			{
-				AppDomain currentDomain = AppDomain.CurrentDomain;
 				// add a handler for any exceptions thrown when rendering or in message pump for any thread in app domain
-				currentDomain.UnhandledException += new UnhandledExceptionEventHandler(BadExceptionHandler);
+				AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(BadExceptionHandler);
 			}
 			catch
 			{
@@ -608,7 +607,7 @@ namespace Zenlefen.DiagUI
 			// Only the first character is upper-cased and the rest are lowered. A translation of
 			// "OPTIONS" gives the label "Options:".
 			string txt = Translate["OPTIONS"].ToLower();
-			txt = txt.Substring(0, 1).ToString().ToUpper() + txt.Substring(1);
+			txt = txt.Substring(0, 1).ToUpper() + txt.Substring(1);
 			label4.Text = txt + ":";
 			label5.Text = Translate[label5.Text];
 			labThrottle.Text = Translate[labThrottle.Text];
@@ -745,10 +744,9 @@ namespace Zenlefen.DiagUI
 
 
 			// See if we are the only launcher
-			string mutexName = PatcherConstants.DIAG_EXE;
 			// The mutex is created already owned. WeOwnMutex comes back false when another process
 			// created it first. It is kept in a field so it lives as long as the form.
-			SingleLauncherMutex = new Mutex(true, mutexName, out WeOwnMutex);
+			SingleLauncherMutex = new Mutex(true, PatcherConstants.DIAG_EXE, out WeOwnMutex);
 
 			// If we are not the owner of the mutex we exit immediately
 			if (!WeOwnMutex)
@@ -769,8 +767,7 @@ namespace Zenlefen.DiagUI
 			ZenlefenUtils.CloseProcessesByName(PatcherConstants.TRAY_EXE);
 
 			// Launch worker thread
-			ThreadStart work = new ThreadStart(WorkThreadMain);
-			WorkThread = new Thread(work);
+			WorkThread = new Thread(new ThreadStart(WorkThreadMain));
 			// A background thread does not keep the process alive after the form closes, and its
 			// endless loop has no other exit.
 			WorkThread.IsBackground = true;
@@ -1191,7 +1188,7 @@ namespace Zenlefen.DiagUI
 								try
 								{
 									WebClient wc = new WebClient();
-									string s = wc.DownloadString(test);
+									wc.DownloadString(test);
 									wc.Dispose();
 								}
 								catch
@@ -1531,7 +1528,7 @@ namespace Zenlefen.DiagUI
 							Service.API.SetSubscribe(intVal, true, null, false);
 							MakeShortcut(intVal);
 							Thread.Sleep(1000);
-							Service.API.CheckForUpdatesNow((int)intVal);
+							Service.API.CheckForUpdatesNow(intVal);
 						}
 						break;
 					case WORK_CODE.CHECK_UPDATES:
@@ -1664,9 +1661,7 @@ namespace Zenlefen.DiagUI
 				// FixMode is cleared only when a launch is actually attempted, so FormClosing does
 				// not start a second launcher.
 				FixMode = false;
-				ProcessStartInfo startLauncher = new ProcessStartInfo(launchPath, args);
-				Process myLauncherProcess = Process.Start(startLauncher);
-				return (myLauncherProcess != null);
+				return Process.Start(new ProcessStartInfo(launchPath, args)) != null;
 			}
 			return false;
 		}
@@ -1712,7 +1707,7 @@ namespace Zenlefen.DiagUI
 
 			// late binding
 			AllProducts = Service.API.GetAllProducts();
-			uiStatus = Service.API.GetStatus((ulong)0, 0);
+			uiStatus = Service.API.GetStatus(0, 0);
 
 			// refresh dispatch time last checked
 			System.DateTime lastDispatchCheck = Service.API.TimeOfLastDispatchCheck;
@@ -1772,13 +1767,13 @@ namespace Zenlefen.DiagUI
 					// Zero or less adds nothing.
 					if (ps.BytesRemaining > 1000000000)
 					{
-						double gb = (double)ps.BytesRemaining / (1000.0 * 1000.0 * 1000.0);
+						double gb = ps.BytesRemaining / (1000.0 * 1000.0 * 1000.0);
 						rem = gb.ToString("0.00 GB ") + Translate["remaining"];
 
 					}
 					else if (ps.BytesRemaining > 0)
 					{
-						double mb = (double)ps.BytesRemaining / (1000.0 * 1000.0);
+						double mb = ps.BytesRemaining / (1000.0 * 1000.0);
 						if (mb > 100)
 						{
 							rem = mb.ToString("0 MB ") + Translate["remaining"];
@@ -1865,8 +1860,7 @@ namespace Zenlefen.DiagUI
 		/// <returns>Message box return code.</returns>
 		private DialogResult ShowMessageBox(string msg)
 		{
-			DialogResult dr = MessageBox.Show(msg);
-			return dr;
+			return MessageBox.Show(msg);
 		}
 		/// <summary>
 		/// Shows a message box.
@@ -1880,8 +1874,7 @@ namespace Zenlefen.DiagUI
 		{
 			// A null title becomes the utility's name.
 			if (title == null) title = "ZenleFen Diagnostic Utility";
-			DialogResult dr = MessageBox.Show(msg, title, buttons, icon);
-			return dr;
+			return MessageBox.Show(msg, title, buttons, icon);
 		}
 
 		/// <summary>Queues a work command for the work thread.</summary>
@@ -2176,8 +2169,7 @@ namespace Zenlefen.DiagUI
 						Data.VersionInfo vi = p.InstalledVersion; // late binding
 						if (vi != null && (string.IsNullOrEmpty(vi.LocalInstallDirectory) == false))
 						{
-							string logDir = vi.LocalInstallDirectory + @"\Binaries\Logs";
-							filelist.Add(logDir);
+							filelist.Add(vi.LocalInstallDirectory + @"\Binaries\Logs");
 						}
 					}
 				}
@@ -2581,8 +2573,7 @@ namespace Zenlefen.DiagUI
 			{
 				try
 				{
-					Data.Product p = Data.Product.FindByID(FixProductID, AllProducts);
-					RunLauncher(p);
+					RunLauncher(Data.Product.FindByID(FixProductID, AllProducts));
 				}
 				catch
 				{
@@ -2604,8 +2595,7 @@ namespace Zenlefen.DiagUI
 			}
 			if (ErrorLaunchString != null)
 			{
-				ProcessStartInfo pi = new ProcessStartInfo(ErrorLaunchString);
-				Process.Start(pi);
+				Process.Start(new ProcessStartInfo(ErrorLaunchString));
 			}
 		}
 		private void btnCheckForUpdates_Click(object sender, EventArgs e)
@@ -2649,7 +2639,7 @@ namespace Zenlefen.DiagUI
 				}
 			}
 
-			bool uninstAll = (UninstallProductID == PatcherConstants.UNINSTALL_ALL) ? true : false;
+			bool uninstAll = UninstallProductID == PatcherConstants.UNINSTALL_ALL;
 			if (uninstAll == false && SelectedProduct.Subscribed == false) return;
 			if (SelectedProduct != null && SelectedProduct.IsSteam == true)
 			{
