@@ -1351,285 +1351,283 @@ namespace Zenlefen.DiagUI
 			{
 				wc = WorkCommands.Dequeue();
 			}
+			bool boolVal = false;
+			string stringVal = "";
+			int intVal = 0;
+			if (wc.Param != null)
 			{
-				bool boolVal = false;
-				string stringVal = "";
-				int intVal = 0;
-				if (wc.Param != null)
-				{
-					// Only bool, string and int parameters are decoded. Anything else leaves the
-					// defaults false, "" and 0.
-					if (wc.Param is bool) boolVal = (bool)wc.Param;
-					else if (wc.Param is string) stringVal = (string)wc.Param;
-					else if (wc.Param is int) intVal = (int)wc.Param;
-				}
+				// Only bool, string and int parameters are decoded. Anything else leaves the
+				// defaults false, "" and 0.
+				if (wc.Param is bool) boolVal = (bool)wc.Param;
+				else if (wc.Param is string) stringVal = (string)wc.Param;
+				else if (wc.Param is int) intVal = (int)wc.Param;
+			}
 
-				switch (wc.Code)
-				{
-					case WORK_CODE.SET_BACKGROUND:
-						// The service is written only on a change. Draw setting
-						// cbBackground.Checked re-enqueues the current value, and this check makes
-						// that a no-op.
-						if (Service != null && Service.API.BackgroundAllowed != boolVal)
+			switch (wc.Code)
+			{
+				case WORK_CODE.SET_BACKGROUND:
+					// The service is written only on a change. Draw setting
+					// cbBackground.Checked re-enqueues the current value, and this check makes
+					// that a no-op.
+					if (Service != null && Service.API.BackgroundAllowed != boolVal)
+					{
+						Log("Background question = " + boolVal);
+						Service.API.BackgroundAllowed = boolVal;
+						UIItems.BackgroundCheckBox = boolVal;
+					}
+					break;
+				case WORK_CODE.SET_AUTOPLAY:
+					// The exception leaves this method and reaches the work loop's handler.
+					// That handler either drops the service connection or, while the service
+					// is being started, shows a service state.
+					throw new NotSupportedException("WORK_CODE.SET_AUTOPLAY");
+				case WORK_CODE.UNINSTALL:
+					// Clearing FixMode keeps the form from relaunching the launcher when this
+					// uninstall closes it.
+					FixMode = false;
+					if (intVal == PatcherConstants.UNINSTALL_ALL) // special value
+					{
+						Log("Uninstall ALL");
+						// get complete uninstall entry, if any
+						string completeUninstall = null;
+
+						try
 						{
-							Log("Background question = " + boolVal);
-							Service.API.BackgroundAllowed = boolVal;
-							UIItems.BackgroundCheckBox = boolVal;
+							// this will both get it and recreate it                                
+							completeUninstall = AppLibrary.GetCompleteUninstallEntry();
 						}
-						break;
-					case WORK_CODE.SET_AUTOPLAY:
-						// The exception leaves this method and reaches the work loop's handler.
-						// That handler either drops the service connection or, while the service
-						// is being started, shows a service state.
-						throw new NotSupportedException("WORK_CODE.SET_AUTOPLAY");
-					case WORK_CODE.UNINSTALL:
-						// Clearing FixMode keeps the form from relaunching the launcher when this
-						// uninstall closes it.
-						FixMode = false;
-						if (intVal == PatcherConstants.UNINSTALL_ALL) // special value
+						catch (System.Security.SecurityException)
 						{
-							Log("Uninstall ALL");
-							// get complete uninstall entry, if any
-							string completeUninstall = null;
+							// Without the rights to read or rebuild the entry, nothing is
+							// unsubscribed.
+							EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["You need administrator permissions to continue"]);
+							break;
+						}
 
+						//Unsubscribe all products
+						if (AllProducts != null)
+						{
+							// Subscribed products with an ID above zero are unsubscribed one
+							// at a time, 200 ms apart, before the final call for all products.
+							foreach (Data.Product p in AllProducts)
+							{
+								if (p.Subscribed == true && p.ProductID > 0)
+								{
+									Log("Uninstall ALL #" + p.ProductID);
+									Service.API.SetSubscribe(p.ProductID, false, null, true);
+									Thread.Sleep(200);
+								}
+							}
+						}
+						if (Service != null)
+						{
+							Service.API.SetSubscribe(PatcherConstants.UNINSTALL_ALL, false, "all", true);
+						}
+
+						Thread.Sleep(1000);
+						ZenlefenUtils.RefreshDesktop();
+
+						// Launch the Add Remove Control Panel program at this point
+						ProcessStartInfo launch = new ProcessStartInfo();
+						if (completeUninstall != null)
+						{
 							try
 							{
-								// this will both get it and recreate it                                
-								completeUninstall = AppLibrary.GetCompleteUninstallEntry();
-							}
-							catch (System.Security.SecurityException)
-							{
-								// Without the rights to read or rebuild the entry, nothing is
-								// unsubscribed.
-								EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["You need administrator permissions to continue"]);
-								break;
-							}
-
-							//Unsubscribe all products
-							if (AllProducts != null)
-							{
-								// Subscribed products with an ID above zero are unsubscribed one
-								// at a time, 200 ms apart, before the final call for all products.
-								foreach (Data.Product p in AllProducts)
+								// if we have a complete uninstall entry, use it to launch the zenlefen.exe
+								string split = "\"";
+								// For "\"C:\x\a.exe\" /u", the closing quote followed by a
+								// space is at index 11 and loc is 13. FileName becomes
+								// C:\x\a.exe once the quotes are trimmed, and Arguments
+								// becomes "/u". An entry without a leading quote, or with no
+								// quote followed by a space, leaves FileName empty.
+								// Process.Start then throws, and the control panel opens
+								// instead.
+								if (completeUninstall.StartsWith(split))
 								{
-									if (p.Subscribed == true && p.ProductID > 0)
-									{
-										Log("Uninstall ALL #" + p.ProductID);
-										Service.API.SetSubscribe(p.ProductID, false, null, true);
-										Thread.Sleep(200);
-									}
+									int loc = completeUninstall.IndexOf(split + " ") + 2;
+									launch.FileName = completeUninstall.Substring(0, loc - 1);
+									if (launch.FileName.StartsWith(split)) launch.FileName = launch.FileName.Substring(1);
+									if (launch.FileName.EndsWith(split)) launch.FileName = launch.FileName.Substring(0, launch.FileName.Length - 1);
+									launch.Arguments = completeUninstall.Substring(loc, completeUninstall.Length - loc);
 								}
-							}
-							if (Service != null)
-							{
-								Service.API.SetSubscribe(PatcherConstants.UNINSTALL_ALL, false, "all", true);
-							}
-
-							Thread.Sleep(1000);
-							ZenlefenUtils.RefreshDesktop();
-
-							// Launch the Add Remove Control Panel program at this point
-							ProcessStartInfo launch = new ProcessStartInfo();
-							if (completeUninstall != null)
-							{
-								try
-								{
-									// if we have a complete uninstall entry, use it to launch the zenlefen.exe
-									string split = "\"";
-									// For "\"C:\x\a.exe\" /u", the closing quote followed by a
-									// space is at index 11 and loc is 13. FileName becomes
-									// C:\x\a.exe once the quotes are trimmed, and Arguments
-									// becomes "/u". An entry without a leading quote, or with no
-									// quote followed by a space, leaves FileName empty.
-									// Process.Start then throws, and the control panel opens
-									// instead.
-									if (completeUninstall.StartsWith(split))
-									{
-										int loc = completeUninstall.IndexOf(split + " ") + 2;
-										launch.FileName = completeUninstall.Substring(0, loc - 1);
-										if (launch.FileName.StartsWith(split)) launch.FileName = launch.FileName.Substring(1);
-										if (launch.FileName.EndsWith(split)) launch.FileName = launch.FileName.Substring(0, launch.FileName.Length - 1);
-										launch.Arguments = completeUninstall.Substring(loc, completeUninstall.Length - loc);
-									}
-									Log("Complete uninstall file=" + launch.FileName);
-									Log("Complete uninstall args=" + launch.Arguments);
-									// Process.Start returning null also counts as failure and
-									// falls back to the control panel.
-									if (Process.Start(launch) == null)
-									{
-										completeUninstall = null;
-									}
-								}
-								catch
+								Log("Complete uninstall file=" + launch.FileName);
+								Log("Complete uninstall args=" + launch.Arguments);
+								// Process.Start returning null also counts as failure and
+								// falls back to the control panel.
+								if (Process.Start(launch) == null)
 								{
 									completeUninstall = null;
 								}
 							}
-							// other wise launch the native add-remove programs control panel
-							if (completeUninstall == null)
+							catch
 							{
-								Process.Start(new ProcessStartInfo("appwiz.cpl"));
-							}
-
-							EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
-						}
-						else // go find the product that needs to be unsubscribed
-						{
-							// An unknown ID does nothing and shows no message.
-							Data.Product p = Data.Product.FindByID(intVal, AllProducts);
-							if (p != null)
-							{
-								Log("Uninstall " + p.ProductID);
-								if (Service.API.SetSubscribe(intVal, false, null, true) == false)
-								{
-									EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["Cannot unsubscribe, the game may be already running"]);
-								}
-								else
-								{
-									Thread.Sleep(1000);
-									ZenlefenUtils.RefreshDesktop();
-									Service.API.CheckForUpdatesNow(0);
-									EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["XXX has been uninstalled"].Replace("XXX", p.Name));
-									// In uninstall mode the tool closes only after a successful
-									// unsubscribe.
-									if (UninstallMode == true)
-									{
-										EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
-									}
-								}
+								completeUninstall = null;
 							}
 						}
-						break;
-					case WORK_CODE.REINSTALL:
-						Log("Reinstall " + intVal);
-						// A reinstall is an unsubscribe, a 1 s wait, then a fresh subscribe and
-						// shortcut. If the unsubscribe is refused, nothing else happens.
-						if (Service.API.SetSubscribe(intVal, false, null, true) == false)
+						// other wise launch the native add-remove programs control panel
+						if (completeUninstall == null)
 						{
-							EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["Cannot reinstall, the game may be already running"]);
+							Process.Start(new ProcessStartInfo("appwiz.cpl"));
 						}
-						else
-						{
-							Thread.Sleep(1000);
-							Service.API.SetSubscribe(intVal, true, null, false);
-							MakeShortcut(intVal);
-							Thread.Sleep(1000);
-							ZenlefenUtils.RefreshDesktop();
-							Service.API.CheckForUpdatesNow(0);
-						}
-						break;
-					case WORK_CODE.INSTALL:	// for quick install, dev use only
-						Log("Dev mode quick install " + intVal);
-						Data.Product p2 = Data.Product.FindByID(intVal, AllProducts);
-						// Only a product that is unknown or not yet subscribed is installed; a
-						// subscribed one is left alone.
-						if (p2 == null || p2.Subscribed == false)
-						{
-							Service.API.SetSubscribe(intVal, true, null, false);
-							MakeShortcut(intVal);
-							Thread.Sleep(1000);
-							Service.API.CheckForUpdatesNow(intVal);
-						}
-						break;
-					case WORK_CODE.CHECK_UPDATES:
-						Service.API.CheckForUpdatesNow(-1);
-						break;
-					case WORK_CODE.SHORTCUT:
-						// SHORTCUT, LAUNCH, PRE_REQS and VALIDATE read SelectedProduct when the
-						// command runs, not when it was queued. A selection change in between
-						// therefore changes the target. VALIDATE logs SelectedProduct but
-						// validates the ID passed in Param.
-						if (MakeShortcut(SelectedProduct.ProductID))
-						{
-							EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Shortcut created for XXX"].Replace("XXX", SelectedProduct.Name));
-						}
-						break;
-					case WORK_CODE.LAUNCH:
-						if (RunLauncher(SelectedProduct))
-						{
-							EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
-						}
-						break;
 
-					case WORK_CODE.PRE_REQS:
-						bool launched = false;
+						EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
+					}
+					else // go find the product that needs to be unsubscribed
+					{
+						// An unknown ID does nothing and shows no message.
+						Data.Product p = Data.Product.FindByID(intVal, AllProducts);
+						if (p != null)
+						{
+							Log("Uninstall " + p.ProductID);
+							if (Service.API.SetSubscribe(intVal, false, null, true) == false)
+							{
+								EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["Cannot unsubscribe, the game may be already running"]);
+							}
+							else
+							{
+								Thread.Sleep(1000);
+								ZenlefenUtils.RefreshDesktop();
+								Service.API.CheckForUpdatesNow(0);
+								EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["XXX has been uninstalled"].Replace("XXX", p.Name));
+								// In uninstall mode the tool closes only after a successful
+								// unsubscribe.
+								if (UninstallMode == true)
+								{
+									EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
+								}
+							}
+						}
+					}
+					break;
+				case WORK_CODE.REINSTALL:
+					Log("Reinstall " + intVal);
+					// A reinstall is an unsubscribe, a 1 s wait, then a fresh subscribe and
+					// shortcut. If the unsubscribe is refused, nothing else happens.
+					if (Service.API.SetSubscribe(intVal, false, null, true) == false)
+					{
+						EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["Cannot reinstall, the game may be already running"]);
+					}
+					else
+					{
+						Thread.Sleep(1000);
+						Service.API.SetSubscribe(intVal, true, null, false);
+						MakeShortcut(intVal);
+						Thread.Sleep(1000);
+						ZenlefenUtils.RefreshDesktop();
+						Service.API.CheckForUpdatesNow(0);
+					}
+					break;
+				case WORK_CODE.INSTALL:	// for quick install, dev use only
+					Log("Dev mode quick install " + intVal);
+					Data.Product p2 = Data.Product.FindByID(intVal, AllProducts);
+					// Only a product that is unknown or not yet subscribed is installed; a
+					// subscribed one is left alone.
+					if (p2 == null || p2.Subscribed == false)
+					{
+						Service.API.SetSubscribe(intVal, true, null, false);
+						MakeShortcut(intVal);
+						Thread.Sleep(1000);
+						Service.API.CheckForUpdatesNow(intVal);
+					}
+					break;
+				case WORK_CODE.CHECK_UPDATES:
+					Service.API.CheckForUpdatesNow(-1);
+					break;
+				case WORK_CODE.SHORTCUT:
+					// SHORTCUT, LAUNCH, PRE_REQS and VALIDATE read SelectedProduct when the
+					// command runs, not when it was queued. A selection change in between
+					// therefore changes the target. VALIDATE logs SelectedProduct but
+					// validates the ID passed in Param.
+					if (MakeShortcut(SelectedProduct.ProductID))
+					{
+						EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Shortcut created for XXX"].Replace("XXX", SelectedProduct.Name));
+					}
+					break;
+				case WORK_CODE.LAUNCH:
+					if (RunLauncher(SelectedProduct))
+					{
+						EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
+					}
+					break;
+
+				case WORK_CODE.PRE_REQS:
+					bool launched = false;
+					try
+					{
+						if (Service.API.AreAnyPrereqsPending == true)
+						{
+							EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Prereqs are already queued to run"]);
+							// This break leaves the switch from inside the try, so neither the
+							// close nor the error message below is queued.
+							break;
+						}
+						Log("Redo prereqs " + SelectedProduct.ProductID);
+						Service.API.ReRunPreReqs(SelectedProduct.ProductID);
+						// A successful launch closes this tool. A failed launch or any
+						// exception shows the internal-error message.
+						launched = RunLauncher(SelectedProduct);
+					}
+					catch
+					{
+						launched = false;
+					}
+					if (launched)
+					{
+						EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
+					}
+					else
+					{
+						EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Internal error restarting prereqs"]);
+					}
+					break;
+				case WORK_CODE.RESTART_SERVICE:
+					HandleUserRestartService();
+					break;
+				case WORK_CODE.SET_INSTALL_DIR:
+					if (Service != null && Service.API.InstallDirectory != stringVal)
+					{
+						Log("set install dir = " + stringVal);
 						try
 						{
-							if (Service.API.AreAnyPrereqsPending == true)
-							{
-								EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Prereqs are already queued to run"]);
-								// This break leaves the switch from inside the try, so neither the
-								// close nor the error message below is queued.
-								break;
-							}
-							Log("Redo prereqs " + SelectedProduct.ProductID);
-							Service.API.ReRunPreReqs(SelectedProduct.ProductID);
-							// A successful launch closes this tool. A failed launch or any
-							// exception shows the internal-error message.
-							launched = RunLauncher(SelectedProduct);
+							// An ArgumentException means the path was rejected. Any other
+							// failure is reported as downloads in progress.
+							Service.API.InstallDirectory = stringVal;
+						}
+						catch (ArgumentException)
+						{
+							// bad install path
+							EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["The directory XXX cannot be used because it contains sub-directory names that are duplicates."].Replace("XXX", stringVal));
 						}
 						catch
 						{
-							launched = false;
+							// it woulda been null
+							EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["The install directory cannot be changed at this time because downloads are in progress."]);
 						}
-						if (launched)
-						{
-							EnqueueGraphicsCommand(GRAPHICS_CODE.CLOSE, null);
-						}
-						else
-						{
-							EnqueueGraphicsCommand(GRAPHICS_CODE.MESSAGE_BOX, Translate["Internal error restarting prereqs"]);
-						}
-						break;
-					case WORK_CODE.RESTART_SERVICE:
-						HandleUserRestartService();
-						break;
-					case WORK_CODE.SET_INSTALL_DIR:
-						if (Service != null && Service.API.InstallDirectory != stringVal)
-						{
-							Log("set install dir = " + stringVal);
-							try
-							{
-								// An ArgumentException means the path was rejected. Any other
-								// failure is reported as downloads in progress.
-								Service.API.InstallDirectory = stringVal;
-							}
-							catch (ArgumentException)
-							{
-								// bad install path
-								EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["The directory XXX cannot be used because it contains sub-directory names that are duplicates."].Replace("XXX", stringVal));
-							}
-							catch
-							{
-								// it woulda been null
-								EnqueueGraphicsCommand(GRAPHICS_CODE.ERROR_POPUP, Translate["The install directory cannot be changed at this time because downloads are in progress."]);
-							}
-							UIItems.DefaultInstallDir = Service.API.InstallDirectory;
-						}
-						break;
-					case WORK_CODE.SET_THROTTLE:
-						if (Service != null && Service.API.ThrottleBandwidth != boolVal)
-						{
-							Log("Set throttle bandwidth = " + boolVal);
-							Service.API.ThrottleBandwidth = boolVal;
-							UIItems.ThrottleCheckBox = boolVal;
-						}
-						break;
-					case WORK_CODE.SET_UPDATE_INTERVAL:
-						if (Service != null && Service.API.GetPollMinutes() != intVal)
-						{
-							Log("Set update poll minutes = " + intVal);
-							Service.API.SetPollMinutes(intVal);
-							UIItems.RefreshMinutes = intVal;
-						}
-						break;
-					case WORK_CODE.VALIDATE:
-						Log("Validate " + SelectedProduct.ProductID);
-						// The cast requires Param to be a boxed int, as btnValidate_Click queues
-						// it.
-						Service.API.StartValidation((int)wc.Param);
-						break;
-				}
+						UIItems.DefaultInstallDir = Service.API.InstallDirectory;
+					}
+					break;
+				case WORK_CODE.SET_THROTTLE:
+					if (Service != null && Service.API.ThrottleBandwidth != boolVal)
+					{
+						Log("Set throttle bandwidth = " + boolVal);
+						Service.API.ThrottleBandwidth = boolVal;
+						UIItems.ThrottleCheckBox = boolVal;
+					}
+					break;
+				case WORK_CODE.SET_UPDATE_INTERVAL:
+					if (Service != null && Service.API.GetPollMinutes() != intVal)
+					{
+						Log("Set update poll minutes = " + intVal);
+						Service.API.SetPollMinutes(intVal);
+						UIItems.RefreshMinutes = intVal;
+					}
+					break;
+				case WORK_CODE.VALIDATE:
+					Log("Validate " + SelectedProduct.ProductID);
+					// The cast requires Param to be a boxed int, as btnValidate_Click queues
+					// it.
+					Service.API.StartValidation((int)wc.Param);
+					break;
 			}
 		}
 
