@@ -11,7 +11,7 @@ using Zenlefen.Launcher.Controls;
 namespace Zenlefen.DiagUI.Tests
 {
 	/// <summary>
-	/// One test a job of JOBS.md, through the tool as its users start it.
+	/// One test a job of the tool, through the tool as its users start it.
 	/// </summary>
 	public class JobTests
 	{
