@@ -287,6 +287,20 @@ namespace Zenlefen.DiagUI.Tests
 			Form.BeginInvoke((MethodInvoker)delegate { Raise(button, "OnClick", EventArgs.Empty); });
 		}
 
+		/// <summary>
+		/// Types into a box of the window and clicks a button in one step of the UI thread, so that a
+		/// redraw of the window can't put the box's old text back in between.
+		/// </summary>
+		public void TypeAndClick(string box, string text, string button)
+		{
+			Ui(delegate
+			{
+				C(box).Text = text;
+				Raise(C(button), "OnClick", EventArgs.Empty);
+				return true;
+			});
+		}
+
 		/// <summary>Raises a control's event through its protected On... method.</summary>
 		public static void Raise(Control control, string method, EventArgs e)
 		{

@@ -245,8 +245,7 @@ namespace Zenlefen.DiagUI.Tests
 				Tool.Eventually("background off", 10, delegate { return Tool.Setting("BackgroundAllowed") == "False"; });
 				tool.Set(tool.Form, "cbThrottle", true);
 				Tool.Eventually("throttle on", 10, delegate { return Tool.Setting("ThrottleBandwidth") == "True"; });
-				tool.Set(tool.Form, "tbDefaultDir", "/tmp/zenlefen-games");
-				tool.Click("btnChangeGamesDir");
+				tool.TypeAndClick("tbDefaultDir", "/tmp/zenlefen-games", "btnChangeGamesDir");
 				Tool.Eventually("the games folder", 10, delegate { return Tool.Setting("InstallDirectory") == "/tmp/zenlefen-games"; });
 			}
 		}

@@ -72,11 +72,9 @@ namespace Zenlefen.DiagUI.Tests
 			using (Tool tool = new Tool(new string[] { Tool.GameA, Tool.GameB }, None))
 			{
 				tool.WaitForGood(2);
-				tool.Set(tool.Form, "tbDefaultDir", "/tmp/aaa/bbb/aaa");
-				tool.Click("btnChangeGamesDir");
+				tool.TypeAndClick("tbDefaultDir", "/tmp/aaa/bbb/aaa", "btnChangeGamesDir");
 				Assert.Equal("The directory /tmp/aaa/bbb/aaa cannot be used because it contains sub-directory names that are duplicates.", tool.Answer(DialogResult.OK));
-				tool.Set(tool.Form, "tbDefaultDir", "/tmp/zenlefen-other");
-				tool.Click("btnChangeGamesDir");
+				tool.TypeAndClick("tbDefaultDir", "/tmp/zenlefen-other", "btnChangeGamesDir");
 				Assert.Equal("The install directory cannot be changed at this time because downloads are in progress.", tool.Answer(DialogResult.OK));
 				Assert.Null(Tool.Setting("InstallDirectory"));
 			}
